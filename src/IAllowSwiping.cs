@@ -1,0 +1,6 @@
+/// <summary>
+/// Says whether the swipe camera may move now (VerticalSwipeCam.SetSwipeAllow).
+/// </summary>
+public interface IAllowSwiping {
+	bool CanSwipe();
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Gives the one object of type T in the scene, and makes one on a new GameObject when there is none.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+	private static T instance;
+
+	public static T Instance { get {
+		if (instance == null) {
+			instance = FindObjectOfType<T>();
+			if (instance == null) {
+				instance = new GameObject(typeof(T).Name).AddComponent<T>();
+			}
+		}
+		return instance;
+	} }
+}
