@@ -8,7 +8,7 @@ public class VolumeSlider : MonoBehaviour {
 	public Collider handle;
 	public float barLength;
 
-	private static float Volume = 1;
+	public static float Volume = 1;
 	private bool dragging;
 
 	/// <summary>

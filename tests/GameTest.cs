@@ -36,7 +36,9 @@ public abstract class GameTest : IDisposable {
 		SisterSet.SetSister(false);
 		LanguageSet.SetLanguage(LanguageSet.Language.English);
 		CutScene.IsPlaying = ChapterTextAnim.Animating = HowTo.IsActive = false;
-		SaveSystem.FoundSaveGame = VerticalSwipeCam.AnimatingCam = false;
+		SaveSystem.FoundSaveGame = SaveSystem.IsAmalie = VerticalSwipeCam.AnimatingCam = ExperienceAnim.AnimatedOut = false;
+		SaveSystem.CurrentLevel = MainMenu.LevelToLoad = 0;
+		VolumeSlider.Volume = 1;
 	}
 
 	/// <summary>
