@@ -12,6 +12,11 @@ public class VolumeSlider : MonoBehaviour {
 	private bool dragging;
 
 	/// <summary>
+	/// The handle's place on the bar for the current volume.
+	/// </summary>
+	private float HandleX { get { return Mathf.Lerp(-barLength * 0.5f, barLength * 0.5f, Volume); } }
+
+	/// <summary>
 	/// A press on the handle starts a drag and is used up by it.
 	/// </summary>
 	public bool TappedHandle(Collider collider) {
@@ -20,7 +25,7 @@ public class VolumeSlider : MonoBehaviour {
 	}
 
 	public void Show(float buttonHeight) {
-		handle.transform.localPosition = new Vector3(Mathf.Lerp(-barLength * 0.5f, barLength * 0.5f, Volume), buttonHeight * 0.5f, 0);
+		handle.transform.localPosition = new Vector3(HandleX, buttonHeight * 0.5f, 0);
 	}
 
 	private void Update() {
@@ -35,7 +40,7 @@ public class VolumeSlider : MonoBehaviour {
 
 		Vector3 pos = handle.transform.parent.InverseTransformPoint(Settings.TapRay.origin);
 		Volume = Mathf.InverseLerp(-barLength * 0.5f, barLength * 0.5f, pos.x);
-		handle.transform.localPosition = new Vector3(Mathf.Lerp(-barLength * 0.5f, barLength * 0.5f, Volume), handle.transform.localPosition.y, 0);
+		handle.transform.localPosition = new Vector3(HandleX, handle.transform.localPosition.y, 0);
 		Singleton<AudioManager>.Instance.SetRTPC("volume", Volume, gameObject);
 	}
 }
