@@ -97,6 +97,8 @@ public class Settings : MonoBehaviour {
 		canShowGear = true;
 
 		IsMain = SceneManager.GetActiveScene().name == "TitleScreen_New";
+		// Mobile has no Escape key to open the menu, so the gear shows in every scene there.
+		isIOs = Application.isMobilePlatform || PretendToBeIOs;
 		mainMenuBackButton.gameObject.SetActive(IsMain);
 	}
 
@@ -113,7 +115,7 @@ public class Settings : MonoBehaviour {
 
 		if (collider == gearCollider) {
 			AreVisible = !AreVisible;
-			StartCoroutine(TurnGear(true));
+			StartCoroutine(TurnGear(AreVisible));
 			if (IsMain) {
 				StartCoroutine(ExperienceAnim.SettingsAnim(AreVisible, ShowHideMenu));
 			} else {

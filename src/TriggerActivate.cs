@@ -13,6 +13,7 @@ public class TriggerActivate : MonoBehaviour {
     public GameObject object3;
     public GameObject trigger1, trigger2;
     public TextManager textScript;
+    bool activated;
 
 
 
@@ -21,10 +22,12 @@ public class TriggerActivate : MonoBehaviour {
     /// </summary>
     void OnTriggerEnter(Collider object1)
     {
+        // Only the first contact counts; a later one, before or after Die, does nothing.
+        if (activated)
+            return;
+        activated = true;
         object2.SetActive(true);
         textScript.AddInt();
-        // If two trigger objects are entered before the 0.1 s delay ends, AddInt may run more than
-        // once.
         StartCoroutine(Die());
     }
 

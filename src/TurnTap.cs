@@ -83,8 +83,11 @@ public class TurnTap : MonoBehaviour
 
         if (Input.GetMouseButtonUp(0) && isActive)
         {   
-            // Swiping is restored only if this tap disabled it.
+            // Swiping is restored only if this tap disabled it. Its OnEnable puts the camera at the
+            // starting end, so the scrolled height is put back.
+            Vector3 swipePos = swipeH.transform.localPosition;
             _verticalSwipeHolder.enabled = true;
+            swipeH.transform.localPosition = swipePos;
             isActive = false;
 
             

@@ -273,7 +273,12 @@ public class LevelTests : GameTest {
 	[Fact]
 	public void TurnTapTurnsToThePointerWhileTheSwipeWaits() {
 		Rig(10);
-		GameObject go = Box("Tap", 0, 10);
+		Input.SetAxis("Mouse ScrollWheel", -0.01f);
+		Frames(1);
+		Input.SetAxis("Mouse ScrollWheel", 0);
+		Frames(100);
+		float y = Cam.transform.position.y;
+		GameObject go = Box("Tap", 0, y);
 		TurnTap tap = go.AddComponent<TurnTap>();
 		tap.min = -45;
 		tap.max = 45;
@@ -283,10 +288,10 @@ public class LevelTests : GameTest {
 		Assert.Equal(315, System.Math.Round(go.transform.rotation.eulerAngles.z));
 		Drag(-73.2f, 73.2f);
 		Assert.Equal(330, System.Math.Round(go.transform.rotation.eulerAngles.z));
-		At(Cam.transform, 0, 10, -10);
 		Release();
+		At(Cam.transform, 0, y, -10);
 		Swipe();
-		Assert.True(Cam.transform.position.y < 9);
+		Assert.True(Cam.transform.position.y < y - 1);
 	}
 
 	[Fact]

@@ -258,6 +258,21 @@ public class LevelSettingsTests : SettingsScene {
 	}
 
 	[Fact]
+	public void OnMobileAPressTopLeftShowsTheGearThatOpensTheMenu() {
+		Application.isMobilePlatform = true;
+		S.enabled = false;
+		S.enabled = true;
+		Input.mousePosition = new Vector3(10, Screen.height - 10, 0);
+		Input.MouseHeld = true;
+		Frames(1);
+		Release();
+		Frames(20);
+		Hit(S.gear);
+		Frames(30);
+		Assert.True(S.menu.activeSelf);
+	}
+
+	[Fact]
 	public void BackToMenuStopsAllAndLoadsTheTitle() {
 		Escape();
 		Hit(S.backToMenu);
