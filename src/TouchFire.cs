@@ -61,7 +61,7 @@ public class TouchFire : MonoBehaviour {
                 anim.SetTrigger("isPressed");
                 anim2.SetTrigger("isPressed");
                 anim3.SetTrigger("isPressed");
-                GameObject pubInstance = (GameObject)Instantiate(puff, puff.transform.position, Quaternion.identity); //instantiate instead as variable
+                GameObject pubInstance = Instantiate(puff, puff.transform.position, Quaternion.identity); //instantiate instead as variable
                 // The copy is parented to fire, so it moves with fire and is destroyed along with
                 // it.
                 pubInstance.transform.parent = fire.transform;

@@ -98,7 +98,6 @@ public class TurnTap : MonoBehaviour
     {
 
         RaycastHit hit;
-        hit = new RaycastHit();
 
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         if (Physics.Raycast(ray, out hit))

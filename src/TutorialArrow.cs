@@ -64,7 +64,6 @@ public class TutorialArrow : MonoBehaviour {
         arrow.GetComponent<Animator>().enabled = false;
 
         float lerp = 0;
-        lerp = 0f;
 
         // The fade takes about 1 s, since lerp rises by deltaTime from 0 to 1.
         while (lerp < 1f) {

@@ -52,7 +52,7 @@ public class VerticalSwipeCam : MonoBehaviour, BackButton.IVisibleButton
     void Awake()
     {
         Vector3 localPosition = transform.localPosition;
-        SisterHouseCamera sisterHouseCamera = GetComponent(typeof(SisterHouseCamera)) as SisterHouseCamera;
+        SisterHouseCamera sisterHouseCamera = GetComponent<SisterHouseCamera>();
         // X comes from SisterHouseCamera when one is present; after this the X and Z positions
         // stay fixed.
         xPos = sisterHouseCamera == null ? localPosition.x : sisterHouseCamera.GetXPos();

@@ -192,15 +192,6 @@ namespace UnityEngine {
 
 		public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) {
-			foreach (Component c in owner.components) {
-				if (type.IsInstanceOfType(c)) {
-					return c;
-				}
-			}
-			return null;
-		}
 	}
 
 	/// <summary>A component that can be enabled and disabled.</summary>
