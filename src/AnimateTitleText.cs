@@ -8,7 +8,7 @@ public class AnimateTitleText : MonoBehaviour
 
 	public float moving;
 
-	private bool firstBright;
+	private bool evenWordsUp;
 
 	private void Start()
 	{
@@ -19,7 +19,7 @@ public class AnimateTitleText : MonoBehaviour
 	{
 		// W swaps which alternate words move up and which move down.
 		if (Input.GetKeyDown(KeyCode.W)) {
-			firstBright = !firstBright;
+			evenWordsUp = !evenWordsUp;
 		}
 
 		GeoUpdate();
@@ -35,10 +35,10 @@ public class AnimateTitleText : MonoBehaviour
 				int word = meshText.GetWord(i);
 
 				// Even and odd words move in opposite directions, giving an alternating wave.
-				bool color = word % 2 == (firstBright ? 0 : 1);
+				bool movesUp = word % 2 == (evenWordsUp ? 0 : 1);
 
-				Vector3 offset = meshText.CharCenter(i) + (color ? Vector3.up : Vector3.down) * Mathf.Sin(Time.realtimeSinceStartup * 8) * moving;
-				Quaternion quat = Quaternion.AngleAxis(Mathf.Sin(Time.realtimeSinceStartup * 12)* (color ? 1 : -1) * 1.2f, Vector3.forward);
+				Vector3 offset = meshText.CharCenter(i) + (movesUp ? Vector3.up : Vector3.down) * Mathf.Sin(Time.realtimeSinceStartup * 8) * moving;
+				Quaternion quat = Quaternion.AngleAxis(Mathf.Sin(Time.realtimeSinceStartup * 12)* (movesUp ? 1 : -1) * 1.2f, Vector3.forward);
 
 				// The offset is always taken from the cached vertices, so the motion does not pile
 				// up across frames.

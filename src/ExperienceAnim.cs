@@ -38,8 +38,8 @@ public class ExperienceAnim : QuameVioSingleton<ExperienceAnim> {
 
 		float t = 0;
 
-		Transform transA = Inst.image.transform;
-		Transform transB = Inst.text.transform;
+		Transform imageTransform = Inst.image.transform;
+		Transform textTransform = Inst.text.transform;
 
 		Vector3 startPos = Inst.image.transform.localPosition;
 		// Dividing by Controll.AspectXAdjust keeps the sideways slide the same on screen across
@@ -50,10 +50,10 @@ public class ExperienceAnim : QuameVioSingleton<ExperienceAnim> {
 			// Speed 2 makes the slide take about half a second.
 			t += Time.deltaTime * 2;
 
-			transA.localPosition = Vector3.Lerp(startPos, endPos, Mathf.SmoothStep(0, 1, t));
+			imageTransform.localPosition = Vector3.Lerp(startPos, endPos, Mathf.SmoothStep(0, 1, t));
 			// The text follows the image's start and end positions, so both land on the same
 			// offset.
-			transB.localPosition = Vector3.Lerp(startPos, endPos, Mathf.SmoothStep(0, 1, t));
+			textTransform.localPosition = Vector3.Lerp(startPos, endPos, Mathf.SmoothStep(0, 1, t));
 
 			yield return null;
 		}
@@ -80,8 +80,8 @@ public class ExperienceAnim : QuameVioSingleton<ExperienceAnim> {
 
 		float t = 0;
 
-		Transform transA = Inst.image.transform;
-		Transform transB = Inst.text.transform;
+		Transform imageTransform = Inst.image.transform;
+		Transform textTransform = Inst.text.transform;
 
 		Vector3 startPos = Inst.image.transform.localPosition;
 		Vector3 endPos = new Vector3(0, Inst.downMove , 0);
@@ -91,8 +91,8 @@ public class ExperienceAnim : QuameVioSingleton<ExperienceAnim> {
 			// Speed 0.65 gives roughly 1.5 seconds for the slide.
 			t += Time.deltaTime * 0.65f;
 
-			transA.localPosition = Vector3.Lerp(startPos, endPos, Mathf.SmoothStep(0, 1, t));
-			transB.localPosition = Vector3.Lerp(startPos, textPos, Mathf.SmoothStep(0, 1, t));
+			imageTransform.localPosition = Vector3.Lerp(startPos, endPos, Mathf.SmoothStep(0, 1, t));
+			textTransform.localPosition = Vector3.Lerp(startPos, textPos, Mathf.SmoothStep(0, 1, t));
 
 			yield return null;
 		}
@@ -107,8 +107,8 @@ public class ExperienceAnim : QuameVioSingleton<ExperienceAnim> {
 	private static IEnumerator ShowImageAnim(Action callback) {
 		float t = 0;
 
-		Transform transA = Inst.image.transform;
-		Transform transB = Inst.text.transform;
+		Transform imageTransform = Inst.image.transform;
+		Transform textTransform = Inst.text.transform;
 
 		Vector3 endPos = new Vector3(0, Inst.downMove, 0);
 		Vector3 textPos = new Vector3(0, Inst.textMove, 0);
@@ -116,8 +116,8 @@ public class ExperienceAnim : QuameVioSingleton<ExperienceAnim> {
 		while (t < 1) {
 			t += Time.deltaTime * 0.65f;
 
-			transA.localPosition = Vector3.Lerp(endPos, Vector3.zero, Mathf.SmoothStep(0, 1, t));
-			transB.localPosition = Vector3.Lerp(textPos, Vector3.zero, Mathf.SmoothStep(0, 1, t));
+			imageTransform.localPosition = Vector3.Lerp(endPos, Vector3.zero, Mathf.SmoothStep(0, 1, t));
+			textTransform.localPosition = Vector3.Lerp(textPos, Vector3.zero, Mathf.SmoothStep(0, 1, t));
 
 			yield return null;
 		}

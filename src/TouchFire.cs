@@ -61,10 +61,10 @@ public class TouchFire : MonoBehaviour {
                 anim.SetTrigger("isPressed");
                 anim2.SetTrigger("isPressed");
                 anim3.SetTrigger("isPressed");
-                GameObject pubInstance = Instantiate(puff, puff.transform.position, Quaternion.identity); //instantiate instead as variable
+                GameObject puffInstance = Instantiate(puff, puff.transform.position, Quaternion.identity); //instantiate instead as variable
                 // The copy is parented to fire, so it moves with fire and is destroyed along with
                 // it.
-                pubInstance.transform.parent = fire.transform;
+                puffInstance.transform.parent = fire.transform;
                 Singleton<AudioManager>.Instance.TriggerEvent("_01house_fire_puff", gameObject);
             }
 
