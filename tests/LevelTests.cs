@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The levels' jobs: the swipe camera and what a player touches, drags or moves into a trigger.
+/// The levels: the swipe camera and what a player touches, drags or moves into a trigger.
 /// </summary>
 public class LevelTests : GameTest {
 	public LevelTests() : base("Level1") { }

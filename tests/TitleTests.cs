@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The title screen's jobs.
+/// What a player does on the title screen.
 /// </summary>
 public class TitleTests : GameTest {
 	private GameObject image, panel;
@@ -262,7 +262,7 @@ public class TitleTests : GameTest {
 	}
 
 	/// <summary>
-	/// Job 12 and the drag rule: a release 16 pixels off does nothing, 14 pixels off is a tap.
+	/// The stop-all tap and the drag rule: a release 16 pixels off does nothing, 14 pixels off is a tap.
 	/// </summary>
 	[Fact]
 	public void StopAllOnACleanTapNotADrag() {
